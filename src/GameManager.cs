@@ -82,8 +82,8 @@ public class GameManager : MonoBehaviour
 				ballList.RemoveAt (i);
 			}
 		}
-		// Up gives 0 and Down gives 180, then Left adds 90 and Right subtracts 90: Up+Left gives
-		// 90, Down+Right gives 90, Left alone gives 89 and Right alone gives -91.
+		// Up gives 0, Down 180, Left 90 and Right -90; Left or Right pressed with Up or Down gives
+		// the angle halfway between, so Up+Left gives 45 and Down+Right gives -135.
 		int dir = -1;
 		if (Input.GetKeyDown (KeyCode.UpArrow)) {
 			dir = 0;
@@ -91,9 +91,9 @@ public class GameManager : MonoBehaviour
 			dir = 180;
 		}
 		if (Input.GetKeyDown (KeyCode.LeftArrow)) {
-			dir += 90;
+			dir = dir == -1 ? 90 : (dir == 0 ? 45 : 135);
 		} else if (Input.GetKeyDown (KeyCode.RightArrow)) {
-			dir -= 90;
+			dir = dir == -1 ? -90 : (dir == 0 ? -45 : -135);
 		}
 		if (dir != -1) {
 			for (int i = 0; i < ballList.Count; i++) {

@@ -30,10 +30,10 @@ public class JobTests : RoundTest
 	[Theory]
 	[InlineData ("up", 0f, 4f)]
 	[InlineData ("down", 0f, -4f)]
-	[InlineData ("up left", -4f, 0f)]
-	[InlineData ("down right", -4f, 0f)]
-	[InlineData ("left", -4f, 0.07f)]
-	[InlineData ("right", 4f, -0.07f)]
+	[InlineData ("up left", -2.83f, 2.83f)]
+	[InlineData ("down right", 2.83f, -2.83f)]
+	[InlineData ("left", -4f, 0f)]
+	[InlineData ("right", 4f, 0f)]
 	public void ArrowKeysPushEveryGhostAtTheirAngle (string keys, float x, float y)
 	{
 		Play ("140", "275");
