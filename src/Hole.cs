@@ -86,7 +86,7 @@ public class Hole : MonoBehaviour
 				} else {
 					Camera.main.GetComponent<SoundManager> ().RandomizeSfx (0.35f, 0.9f, 0.9f, noBonusSound);
 				}
-				GameObject bling = (GameObject)Instantiate (scoreBling, transform.position, Quaternion.identity);
+				GameObject bling = Instantiate (scoreBling, transform.position, Quaternion.identity);
 				string boni = bonusOn ? "<size=.9>" + compliments [Random.Range (0, compliments.Count)] + "</size>\n" : string.Empty;
 				int val = bonusOn ? ball.GetComponent<Ball> ().GetValue () + scoreBonus :
 					ball.GetComponent<Ball> ().GetValue ();
@@ -95,7 +95,7 @@ public class Hole : MonoBehaviour
 				ball.GetComponent<Ball> ().scoreBall (bonusOn);
 				// Zero also passes this check, as does any multiple of five.
 				if (scoreHandler.getGhostCount () % 5 == 0) {
-					GameObject bling2 = (GameObject)Instantiate (scoreBling, transform.position, Quaternion.identity);
+					GameObject bling2 = Instantiate (scoreBling, transform.position, Quaternion.identity);
 					bling2.GetComponent<TextBling> ().FloatDown ();
 					bling2.GetComponent<TextBling> ().SetLifeSpan (1.5f);
 					bling2.GetComponent<TextBling> ().SetUIText ("<size=1.3>" + scoreHandler.getGhostCount () + "</size>", false);

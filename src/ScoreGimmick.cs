@@ -78,7 +78,7 @@ public class ScoreGimmick : MonoBehaviour
 		}
 		Camera.main.GetComponent<SoundManager> ().RandomizeSfx (0.35f, PitchLow, PitchHigh, Efx);
 		if (delay > delayLimit) {
-			GameObject bling = (GameObject)Instantiate (scoreBling, transform.position, Quaternion.identity);
+			GameObject bling = Instantiate (scoreBling, transform.position, Quaternion.identity);
 			bling.GetComponent<TextBling> ().SetUIText (scoreValue.ToString(), true);
 			gameManager.ModifyScore (scoreValue);
 			delay = 0;
