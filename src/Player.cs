@@ -91,8 +91,7 @@ public		class Player : MonoBehaviour
 			// Eases 10% of the remaining way toward the pull-back point each frame and zeroes
 			// velocity so physics does not fight the pull.
 			transform.position = Vector3.Lerp (transform.position, pullBackPos, 0.1f);
-			Vector2 zero=new Vector2(0,0);
-			rb2d.velocity = zero;
+			rb2d.velocity = new Vector2(0,0);
 			myState = States.pullingBack;
 			chargeToSuperTimer += Time.deltaTime;
 			if (chargeToSuperTimer > chargeToSuperMax && superChargeable) {
@@ -120,8 +119,7 @@ public		class Player : MonoBehaviour
 				myState = States.pushingForward;
 
 			} else if (myState == States.pushingForward && distanceFromStart >= maxDistance && distance2Max> distanceTravelled) {
-				Vector2 zero = new Vector2 (0, 0);
-				rb2d.velocity = zero;
+				rb2d.velocity = new Vector2 (0, 0);
 				rend.material.SetFloat ("_OutlineWidth", 0);
 				superHit = false;
 				myState = States.returnToNormal;
@@ -164,13 +162,9 @@ public		class Player : MonoBehaviour
 		float angle = transform.eulerAngles.z;
 		Quaternion rotation = Quaternion.Euler (0f, 0f, angle);
 		Vector3 left = transform.position - rotation * direction;
-		Vector3 rA=left;
-		rA=left;
 		Vector3 right = transform.position - rotation * direction2;
-		Vector3 rB=right;
-		rB=right;
 		Gizmos.color = Color.magenta;
-		Gizmos.DrawLine (rA,rB);
+		Gizmos.DrawLine (left,right);
 		lineLeft = new Vector3 (transform.position.x - lineLength, transform.position.y+0.43f, transform.position.z);
 		lineRight = new Vector3 (transform.position.x + lineLength, transform.position.y+0.43f, transform.position.z);
 		direction = transform.position - lineLeft;
@@ -178,13 +172,9 @@ public		class Player : MonoBehaviour
 		angle = transform.eulerAngles.z;
 		rotation = Quaternion.Euler (0f, 0f, angle);
 		left = transform.position - rotation * direction;
-		rA=left;
-		rA=left;
 		right = transform.position - rotation * direction2;
-		rB=right;
-		rB=right;
 		Gizmos.color = Color.green;
-		Gizmos.DrawLine (rA,rB);
+		Gizmos.DrawLine (left,right);
 	}
 	/// <summary>
 	/// With input off, a flipper already pulled back still launches and returns, because only the
