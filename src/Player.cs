@@ -106,8 +106,8 @@ public		class Player : MonoBehaviour
 			}
 			chargeToSuperTimer = 0;
 			float maxDistance=Vector3.Distance(startPos,pushPos);
-			float distance2Max=Vector3.Distance(pullBackPos,transform.position);
-			float distanceTravelled=Vector3.Distance(transform.position,pushPos);
+			float distanceFromPullBack=Vector3.Distance(pullBackPos,transform.position);
+			float distanceToPush=Vector3.Distance(transform.position,pushPos);
 			float distanceFromStart=Vector3.Distance (transform.position, startPos);
 			if (myState == States.pullingBack) {
 				// The launch is a velocity of 40 units per second along up, not a position move.
@@ -118,7 +118,7 @@ public		class Player : MonoBehaviour
 				}
 				myState = States.pushingForward;
 
-			} else if (myState == States.pushingForward && distanceFromStart >= maxDistance && distance2Max> distanceTravelled) {
+			} else if (myState == States.pushingForward && distanceFromStart >= maxDistance && distanceFromPullBack> distanceToPush) {
 				rb2d.velocity = new Vector2 (0, 0);
 				rend.material.SetFloat ("_OutlineWidth", 0);
 				superHit = false;
