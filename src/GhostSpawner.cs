@@ -141,18 +141,18 @@ public class GhostSpawner : MonoBehaviour
 	/// </summary>
 	private void tickSpawnPoints ()
 	{
-		int removeList = 0;
+		int lastActive = 0;
 		for (int i = 0; i < spawnList.Length; i++) {
 			if (spawnList [i].GetComponent<SpawnPoint> ().GetActive ()) {
-				removeList = i;
+				lastActive = i;
 			}
 			spawnList [i].GetComponent<SpawnPoint> ().MakeInactive ();
 		}
-		int nextList = ++removeList;
-		if (nextList > spawnList.Length - 1) {
-			nextList = 0;
+		int nextActive = ++lastActive;
+		if (nextActive > spawnList.Length - 1) {
+			nextActive = 0;
 		}
-		spawnList [nextList].GetComponent<SpawnPoint> ().MakeActive ();
+		spawnList [nextActive].GetComponent<SpawnPoint> ().MakeActive ();
 	}
 
 	public void PrimeSpawnPoints ()
